@@ -80,8 +80,8 @@ public abstract class GameTest : IDisposable
     protected static void ClearLevel()
     {
         Shoot(1.5f, -3, -1.5f, -3);
-        Run("wait 1");
+        Run("wait 1.2");
         Shoot(-1.5f, -3, 0, 0);
-        Run("wait 3");
+        Run("wait 4");
     }
 }
