@@ -23,23 +23,34 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit: the host ends its loop.</summary>
         public static bool quitRequested { get; internal set; }
 
-        class Routine
+        /// <summary>A coroutine or invoke, started and stopped by its script and method name.</summary>
+        class Scheduled
         {
             public MonoBehaviour owner;
             public string name;
-            public IEnumerator body;
-            public int frame;
-            public double until;
             public bool stopped;
         }
 
-        class Repeat
+        class Routine : Scheduled
         {
-            public MonoBehaviour owner;
-            public string name;
+            public IEnumerator body;
+            public int frame;
+            public double until;
+        }
+
+        class Repeat : Scheduled
+        {
             public double next;
             public float rate;
-            public bool cancelled;
+        }
+
+        static void Stop<T>(List<T> list, MonoBehaviour owner, string name) where T : Scheduled
+        {
+            foreach (T s in list.Where(s => s.owner == owner && s.name == name).ToList())
+            {
+                s.stopped = true;
+                list.Remove(s);
+            }
         }
 
         /// <summary>Empties the scene and the services, and reloads the prefs file.</summary>
@@ -204,14 +215,7 @@ namespace UnityEngine
             r.until = r.body.Current is WaitForSeconds w ? Time.now + w.seconds - 1e-6 : 0;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, string name)
-        {
-            foreach (Routine r in routines.Where(r => r.owner == owner && r.name == name).ToList())
-            {
-                r.stopped = true;
-                routines.Remove(r);
-            }
-        }
+        internal static void StopRoutines(MonoBehaviour owner, string name) => Stop(routines, owner, name);
 
         /// <summary>A coroutine resumes from the next frame on, once its scaled wait is over; it ends with its object.</summary>
         static void RunRoutines()
@@ -236,20 +240,13 @@ namespace UnityEngine
             invokes.Add(new Repeat { owner = owner, name = name, next = Time.now + time, rate = rate });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string name)
-        {
-            foreach (Repeat r in invokes.Where(r => r.owner == owner && r.name == name).ToList())
-            {
-                r.cancelled = true;
-                invokes.Remove(r);
-            }
-        }
+        internal static void CancelInvokes(MonoBehaviour owner, string name) => Stop(invokes, owner, name);
 
         static void RunInvokes()
         {
             foreach (Repeat r in invokes.ToList())
             {
-                while (!r.cancelled && !r.owner.destroyed && Time.now + 1e-6 >= r.next)
+                while (!r.stopped && !r.owner.destroyed && Time.now + 1e-6 >= r.next)
                 {
                     r.next += r.rate;
                     Call(r.owner, r.name);
