@@ -136,7 +136,6 @@ namespace UnityEngine
                 Each("FixedUpdate");
                 Physics2D.Step();
             }
-            Time.deltaTime = dt;
             Each("Update");
             RunInvokes();
             RunRoutines();
