@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public static class Scene
 {
-    public static readonly Color Red = new Color(.9372f, .2352f, .247f, 1);
+    static readonly Color Red = new Color(.9372f, .2352f, .247f, 1);
 
     /// <summary>Empties the engine (reloading the prefs file) and builds the scene.</summary>
     public static void Build()

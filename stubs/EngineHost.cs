@@ -118,7 +118,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in joined.Where(b => !b.started))
             {
-                if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy)
+                if (Running(b))
                 {
                     b.started = true;
                     Call(b, "Start");
@@ -143,11 +143,14 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Scripts() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>());
 
+        /// <summary>Checked again before each call, since an earlier script may have changed it.</summary>
+        static bool Running(MonoBehaviour b) => b.enabled && !b.destroyed && b.gameObject.activeInHierarchy;
+
         static void Each(string message)
         {
             foreach (MonoBehaviour b in Scripts().Where(b => b.started).ToList())
             {
-                if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy)
+                if (Running(b))
                 {
                     Call(b, message);
                 }

@@ -110,8 +110,6 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name) => EngineHost.objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name);
-
         public static GameObject FindGameObjectWithTag(string tag) => EngineHost.objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
 
         internal GameObject Clone(Transform parent)

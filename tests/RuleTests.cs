@@ -113,7 +113,7 @@ public class RuleTests : GameTest
     public void Aim_SnapsNearTheAxes(float dx, float dy, float angle)
     {
         StartAt(3);
-        Run(FormattableString.Invariant($"down 1.5 -3"), FormattableString.Invariant($"move {1.5f + dx} {-3 + dy}"));
+        Run("down 1.5 -3", FormattableString.Invariant($"move {1.5f + dx} {-3 + dy}"));
 
         Assert.Equal(angle, Find("Level3Ball1").transform.eulerAngles.z, 3);
         Assert.Equal(angle, Gm.aimParentCursor.transform.eulerAngles.z, 3);
