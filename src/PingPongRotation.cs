@@ -80,7 +80,7 @@ public class PingPongRotation : MonoBehaviour
                         // eulerAngles.z always comes back in 0..360, so a negative target is
                         // reached as its positive equivalent. For example, -120 is reached as 240.
                         float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
-                        transform.eulerAngles = new Vector3(0, 0, angle);
+                        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosRight < 0)
                         {
                             // Maps the target into eulerAngles' 0..360 range for the comparison
@@ -91,10 +91,11 @@ public class PingPongRotation : MonoBehaviour
                         {
                             rot_Angle = xPosRight;
                         }
-                        // Arrival is detected by flooring to whole degrees, so the end angles
-                        // should be whole numbers. A fractional target such as 45.5 floors to 45
+                        // The last step returns the target as given, so a negative angle is
+                        // mapped the same way. Arrival is detected by flooring to whole degrees,
+                        // so the end angles should be whole numbers. A fractional target such as 45.5 floors to 45
                         // and never equals 45.5, which stops the cycle in this step.
-                        if (Mathf.FloorToInt(angle) == rot_Angle)
+                        if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                         {
                             // Exact float compare: only a wait time set to exactly 0 skips the
                             // pause.
@@ -130,7 +131,7 @@ public class PingPongRotation : MonoBehaviour
                         {
                             rot_Angle = xPosLeft;
                         }
-                        if (Mathf.FloorToInt(angle) == rot_Angle)
+                        if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                         {
                             if (waitTimeLeft == 0)
                             {
@@ -182,7 +183,7 @@ public class PingPongRotation : MonoBehaviour
                 if (right)
                 {
                     float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
-                    transform.eulerAngles = new Vector3(0, 0, angle);
+                    transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosLeft < 0)
                     {
                         rot_Angle = 360 + xPosLeft;
@@ -191,7 +192,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         rot_Angle = xPosLeft;
                     }
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         if (waitTimeLeft == 0)
                         {
@@ -220,7 +221,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         rot_Angle = xPosRight;
                     }
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         if (waitTimeRight == 0)
                         {
@@ -454,7 +455,7 @@ public class PingPongRotation : MonoBehaviour
                     float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         trans = 1;
                     }
@@ -464,7 +465,7 @@ public class PingPongRotation : MonoBehaviour
                     float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         trans = 1;
                     }
@@ -490,7 +491,7 @@ public class PingPongRotation : MonoBehaviour
                         {
                             rot_Angle = xPosRight;
                         }
-                        if (Mathf.FloorToInt(angle) == rot_Angle)
+                        if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                         {
                             if (waitTimeRight == 0)
                             {
@@ -520,7 +521,7 @@ public class PingPongRotation : MonoBehaviour
                         {
                             rot_Angle = xPosLeft;
                         }
-                        if (Mathf.FloorToInt(angle) == rot_Angle)
+                        if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                         {
                             if (waitTimeLeft == 0)
                             {
@@ -550,7 +551,7 @@ public class PingPongRotation : MonoBehaviour
                     // Reaching exactly 270 depends on the floor of the reported angle. Approaching
                     // from above, 270.4 floors to 270 and passes; from below, 269.9 floors to 269
                     // and does not.
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         trans = 3;
                     }
@@ -560,7 +561,7 @@ public class PingPongRotation : MonoBehaviour
                     float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         trans = 3;
                     }
@@ -580,7 +581,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         rot_Angle = xPosLeft;
                     }
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         if (waitTimeLeft == 0)
                         {
@@ -609,7 +610,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         rot_Angle = xPosRight;
                     }
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         if (waitTimeRight == 0)
                         {
@@ -634,7 +635,7 @@ public class PingPongRotation : MonoBehaviour
                     float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         trans = 0;
                     }
@@ -644,7 +645,7 @@ public class PingPongRotation : MonoBehaviour
                     float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         trans = 0;
                     }
@@ -653,14 +654,13 @@ public class PingPongRotation : MonoBehaviour
         }
         else if (xPosLeft == 0 && xPosRight == 360 || xPosLeft == 0 && xPosRight == -360)
         {
-            // The added vector also contains the current x and y, so any non-zero x or y doubles
-            // each frame. This stays stable only while x and y are 0.
-            transform.eulerAngles += new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, speed * Time.deltaTime);
+            // Only z is added to, so any x or y rotation stays as it is.
+            transform.eulerAngles += new Vector3(0, 0, speed * Time.deltaTime);
         }
         else if (xPosLeft == 360 && xPosRight == 0 || xPosLeft == -360 && xPosRight == 0)
         {
             // Same continuous spin, clockwise, when the 360 value is on the left side.
-            transform.eulerAngles -= new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, speed * Time.deltaTime);
+            transform.eulerAngles -= new Vector3(0, 0, speed * Time.deltaTime);
         }
         else
         {
@@ -684,7 +684,7 @@ public class PingPongRotation : MonoBehaviour
                         {
                             rot_Angle = xPosRight;
                         }
-                        if (Mathf.FloorToInt(angle) == rot_Angle)
+                        if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                         {
                             if (waitTimeRight == 0)
                             {
@@ -714,7 +714,7 @@ public class PingPongRotation : MonoBehaviour
                         {
                             rot_Angle = xPosLeft;
                         }
-                        if (Mathf.FloorToInt(angle) == rot_Angle)
+                        if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                         {
                             if (waitTimeLeft == 0)
                             {
@@ -748,7 +748,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         rot_Angle = xPosLeft;
                     }
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         if (waitTimeLeft == 0)
                         {
@@ -777,7 +777,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         rot_Angle = xPosRight;
                     }
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         if (waitTimeRight == 0)
                         {
@@ -811,7 +811,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         rot_Angle = xPosRight;
                     }
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         if (waitTimeRight == 0)
                         {
@@ -840,7 +840,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         rot_Angle = xPosLeft;
                     }
-                    if (Mathf.FloorToInt(angle) == rot_Angle)
+                    if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                     {
                         if (waitTimeLeft == 0)
                         {

@@ -130,8 +130,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Turns the shorter way toward target, staying in the current angle's turn: from 241 toward
-        /// -120 with a step of 2 it returns 240, the target's equivalent next to the current angle.
+        /// Turns the shorter way toward target, staying in the current angle's turn, and returns the
+        /// target as given once within one step: from 243 toward -120 with a step of 2 it returns
+        /// 241, and from 241 it returns -120.
         /// </summary>
         public static float MoveTowardsAngle(float current, float target, float maxDelta)
         {
@@ -142,7 +143,7 @@ namespace UnityEngine
             }
             if (Math.Abs(delta) <= maxDelta)
             {
-                return current + delta;
+                return target;
             }
             return current + Math.Sign(delta) * maxDelta;
         }

@@ -214,5 +214,18 @@ public class RuleTests : GameTest
 
         var z = Rests(() => Find("SwingWall").transform.eulerAngles.z, 5);
         Assert.Equal(new[] { 0f, 45f, 315f, 45f }, z);
+
+        var swing = Find("SwingWall").GetComponent<PingPongRotation>();
+        swing.xPosRight = 360;
+        swing.xPosLeft = 0;
+        swing.transform.eulerAngles = new Vector3(10, 0, 0);
+        Run("wait 0.5");
+        Assert.Equal(10, swing.transform.eulerAngles.x);
+        Assert.Equal(45, swing.transform.eulerAngles.z, 2);
+        swing.xPosRight = 0;
+        swing.xPosLeft = 360;
+        Run("wait 0.2");
+        Assert.Equal(10, swing.transform.eulerAngles.x);
+        Assert.Equal(27, swing.transform.eulerAngles.z, 2);
     }
 }
