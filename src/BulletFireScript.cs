@@ -39,6 +39,9 @@ public class BulletFireScript : MonoBehaviour
 
     public void SpawnScale()
     {
+        // The first object passes through the last slot on its way to the one before it, so the
+        // last slot's own object, never placed, is kept and put back.
+        GameObject last = NewObjectPooler.current.pooledOBJS[NewObjectPooler.current.pooledAmount - 1];
         for (int i = 0; i < NewObjectPooler.current.pooledAmount; i++)
         {
             if(i == 0)
@@ -55,6 +58,7 @@ public class BulletFireScript : MonoBehaviour
                 NewObjectPooler.current.pooledOBJS[i].GetComponent<SpriteRenderer>().color = new Color(0.9372f, 0.2352f, 0.247f, 0.1f * (i+1));
             }
         }
+        NewObjectPooler.current.pooledOBJS[NewObjectPooler.current.pooledAmount - 1] = last;
     }
 
     public void SpawnCancelInvoke()

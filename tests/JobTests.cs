@@ -76,6 +76,8 @@ public class JobTests : GameTest
         Assert.True(Gm.shoot);
         Assert.True(Find("Level3Ball1").transform.position.y > -2.5f);
         Assert.Contains(NewObjectPooler.current.pooledOBJS, o => o.activeSelf);
+        Run("wait 1");
+        Assert.Equal(NewObjectPooler.current.pooledAmount, NewObjectPooler.current.pooledOBJS.Distinct().Count());
     }
 
     [Fact]
