@@ -13,10 +13,10 @@ public class WallShake : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the Shake trigger again when the clip's event fires, so the shake can replay itself.
+    /// Clears the Shake trigger when the clip's event fires, so the shake plays once per hit.
     /// </summary>
     public void FinishAnim(AnimationEvent animationEvent)
     {
-        wallAnim.SetTrigger("Shake");
+        wallAnim.ResetTrigger("Shake");
     }
 }

@@ -73,10 +73,11 @@ namespace UnityEngine
     {
         public Dictionary<string, bool> bools { get; } = new Dictionary<string, bool>();
 
-        /// <summary>How many times each trigger was set.</summary>
+        /// <summary>How many times each trigger was set since it was last reset.</summary>
         public Dictionary<string, int> triggers { get; } = new Dictionary<string, int>();
 
         public void SetTrigger(string name) => triggers[name] = triggers.GetValueOrDefault(name) + 1;
+        public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.GetValueOrDefault(name);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();

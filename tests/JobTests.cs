@@ -102,6 +102,8 @@ public class JobTests : GameTest
         Shoot(1.5f, -3, 2.076f, 4.076f);
         Run("wait 1.5");
         Assert.Equal(1, Find("CornerWallShake").GetComponent<Animator>().triggers["Shake"]);
+        Run("send CornerWallShake FinishAnim");
+        Assert.False(Find("CornerWallShake").GetComponent<Animator>().triggers.ContainsKey("Shake"));
         float afterCorner = ball.position.x;
         Run("wait 0.2");
         Assert.True(ball.position.x < afterCorner - 0.9f);
