@@ -68,13 +68,13 @@ public class AdColonyAds : MonoBehaviour {
     }
 
     /// <summary>
-    /// Always undoes the pause from PlayAVideo; the reward runs only while advertisingBool is set,
-    /// and clearing it gives one reward per set.
+    /// Always undoes the pause from PlayAVideo; the reward runs only for a shown ad while
+    /// advertisingBool is set, and clearing it gives one reward per set.
     /// </summary>
     private void OnVideoFinished ( bool ad_was_shown ) {
 
         //Google analytics
-        GoogleAnalyticsV3.instance.LogEvent("game", "Advertising", "completed", 0);
+        GoogleAnalyticsV3.instance.LogEvent("game", "Advertising", ad_was_shown ? "completed" : "failed", 0);
 
 
         //Resume audio listener
@@ -84,7 +84,7 @@ public class AdColonyAds : MonoBehaviour {
         Time.timeScale = 1;
 
         //If the Advertising bool is true
-        if ( UIManager.instance.advertisingBool ) {
+        if ( ad_was_shown && UIManager.instance.advertisingBool ) {
 
             //Diminish the advertising count in Game Manager
             GameManager.instance.advertisingCount--;
