@@ -93,8 +93,9 @@ public class PingPongRotation : MonoBehaviour
                         }
                         // The last step returns the target as given, so a negative angle is
                         // mapped the same way. Arrival is detected by flooring to whole degrees,
-                        // so the end angles should be whole numbers. A fractional target such as 45.5 floors to 45
-                        // and never equals 45.5, which stops the cycle in this step.
+                        // so the end angles should be whole numbers. A fractional target such as
+                        // 45.5 floors to 45 and never equals 45.5, which stops the cycle in this
+                        // step.
                         if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
                         {
                             // Exact float compare: only a wait time set to exactly 0 skips the
