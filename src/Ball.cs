@@ -54,8 +54,8 @@ public class Ball : MonoBehaviour
         blackHole = GameObject.FindGameObjectWithTag("BlackHole");
         manager = GameManager.instance;
 
-        // Restartt resets this ball's state whenever the manager raises its restart event.
-        manager.restartHandler += Restartt;
+        // Restart resets this ball's state whenever the manager raises its restart event.
+        manager.restartHandler += Restart;
     }
 
     private void Update()
@@ -85,7 +85,7 @@ public class Ball : MonoBehaviour
 
                 for (int i = 0; i < manager.aimCursors.Length; i++)
                 {
-                    manager.aimCursors[i].transform.localPosition = new Vector3(0, 0, 0);
+                    manager.aimCursors[i].transform.localPosition = Vector3.zero;
                 }
 
                 manager.aimParentCursor.SetActive(true);
@@ -110,7 +110,7 @@ public class Ball : MonoBehaviour
 
                 for (int i = 0; i < manager.aimCursors.Length; i++)
                 {
-                    manager.aimCursors[i].transform.localPosition = new Vector3(0, 0, 0);
+                    manager.aimCursors[i].transform.localPosition = Vector3.zero;
                 }
 
                 manager.aimParentCursor.SetActive(true);
@@ -132,7 +132,7 @@ public class Ball : MonoBehaviour
 
                 for (int i = 0; i < manager.aimCursors.Length; i++)
                 {
-                    manager.aimCursors[i].transform.localPosition = new Vector3(0, 0, 0);
+                    manager.aimCursors[i].transform.localPosition = Vector3.zero;
                 }
 
                 manager.aimParentCursor.SetActive(true);
@@ -153,11 +153,7 @@ public class Ball : MonoBehaviour
 
             distance = Vector2.Distance(startPos, endPos);
 
-            double angle = Mathf.Atan2(endPos.y - startPos.y, endPos.x - startPos.x);
-
-            angleInDegrees = (float)angle;
-
-            angleInDegrees = Mathf.Rad2Deg * angleInDegrees;
+            angleInDegrees = Mathf.Rad2Deg * Mathf.Atan2(endPos.y - startPos.y, endPos.x - startPos.x);
 
             manager.aimParentCursor.transform.position = transform.position;
 
@@ -566,7 +562,7 @@ public class Ball : MonoBehaviour
         }
     }
 
-    public void Restartt()
+    public void Restart()
     {
         localShoot = false;
         isDragging = false;
