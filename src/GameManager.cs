@@ -87,12 +87,12 @@ public class GameManager : MonoBehaviour {
 					secondTutorialActive = false;
 					firstTutorialActive = true;
 				} else {
-					udBackIMG.color = new Color (1, 1, 1, 1);
+					udBackIMG.color = Color.white;
 				}
 				// The forward arrow is fully opaque only while a higher level is unlocked. This
 				// matches the check in NextLevelUI.
 				if (PlayerPrefs.GetInt ("Level", 0) > Level) {
-					udForwardIMG.color = new Color (1, 1, 1, 1);
+					udForwardIMG.color = Color.white;
 				} else {
 					udForwardIMG.color = new Color (1, 1, 1, .5f);
 				}
@@ -250,7 +250,7 @@ public class GameManager : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			if (activeLevel == LevelTypes.MainMenu) {
 				// Reports whole seconds since start as the exit time before quitting.
-				GoogleAnalyticsV3.instance.LogEvent ("game","exitTime", "exitTimeLabel", (long)((int) Time.fixedTime));
+				GoogleAnalyticsV3.instance.LogEvent ("game","exitTime", "exitTimeLabel", (int) Time.fixedTime);
 				Application.Quit ();
 			}
 		}
@@ -348,8 +348,8 @@ public class GameManager : MonoBehaviour {
 		adsCount++;
 		if (adsRemoved == 0) {
 			if (adsCount == 7) {
-				StopCoroutine ("GoogleInertial");
-				StartCoroutine ("GoogleInertial");
+				StopCoroutine ("GoogleInterstitial");
+				StartCoroutine ("GoogleInterstitial");
 				// With no rewarded ads left the count resets at 7, so 12 is never reached.
 				if (advertisingCount == 0) {
 					adsCount = 0;
@@ -380,7 +380,7 @@ public class GameManager : MonoBehaviour {
 	/// The 0.55 s wait precedes the interstitial. The level is then reset again so play resumes
 	/// from the start.
 	/// </summary>
-	IEnumerator GoogleInertial() {
+	IEnumerator GoogleInterstitial() {
 		
 		yield return new WaitForSeconds (.55f);
 		ReklamScript.InsterstitialGoster ();
@@ -508,7 +508,7 @@ public class GameManager : MonoBehaviour {
 				LevelandGameObjects [Level-1].activeObjects[i].transform.position = LevelandGameObjects [Level-1].positions[i];
 				LevelandGameObjects [Level-1].activeObjects[i].transform.localScale = LevelandGameObjects [Level-1].scales[i];
 
-				LevelandGameObjects [Level-1].activeObjects[i].transform.gameObject.transform.GetChild (0).GetComponent <SpriteRenderer> ().color = new Color (.9372f, .2352f, .247f, 1);
+				LevelandGameObjects [Level-1].activeObjects[i].transform.GetChild (0).GetComponent <SpriteRenderer> ().color = new Color (.9372f, .2352f, .247f, 1);
 				LevelandGameObjects [Level-1].activeObjects[i].transform.GetComponent<CircleCollider2D>().enabled = true;
 				LevelandGameObjects [Level-1].activeObjects[i].transform.GetComponent<Rigidbody2D>().isKinematic = true;
 				LevelandGameObjects [Level-1].activeObjects[i].SetActive (true);
@@ -562,7 +562,7 @@ public class GameManager : MonoBehaviour {
 			LevelandGameObjects [Level-1].activeObjects[i].transform.position = LevelandGameObjects [Level-1].positions[i];
 			LevelandGameObjects [Level-1].activeObjects[i].transform.localScale = LevelandGameObjects [Level-1].scales[i];
 
-			LevelandGameObjects [Level-1].activeObjects[i].transform.gameObject.transform.GetChild (0).GetComponent <SpriteRenderer> ().color = new Color (.9372f, .2352f, .247f, 1);
+			LevelandGameObjects [Level-1].activeObjects[i].transform.GetChild (0).GetComponent <SpriteRenderer> ().color = new Color (.9372f, .2352f, .247f, 1);
 			LevelandGameObjects [Level-1].activeObjects[i].transform.GetComponent<CircleCollider2D>().enabled = true;
 			LevelandGameObjects [Level-1].activeObjects[i].transform.GetComponent<Rigidbody2D>().isKinematic = true;
 			LevelandGameObjects [Level-1].activeObjects[i].SetActive (true);
@@ -594,7 +594,7 @@ public class GameManager : MonoBehaviour {
 			LevelandGameObjects [Level-1].activeObjects[i].transform.position = LevelandGameObjects [Level-1].positions[i];
 			LevelandGameObjects [Level-1].activeObjects[i].transform.localScale = LevelandGameObjects [Level-1].scales[i];
 
-			LevelandGameObjects [Level-1].activeObjects[i].transform.gameObject.transform.GetChild (0).GetComponent <SpriteRenderer> ().color = new Color (.9372f, .2352f, .247f, 1);
+			LevelandGameObjects [Level-1].activeObjects[i].transform.GetChild (0).GetComponent <SpriteRenderer> ().color = new Color (.9372f, .2352f, .247f, 1);
 			LevelandGameObjects [Level-1].activeObjects[i].transform.GetComponent<CircleCollider2D>().enabled = true;
 			LevelandGameObjects [Level-1].activeObjects[i].transform.GetComponent<Rigidbody2D>().isKinematic = true;
 			LevelandGameObjects [Level-1].activeObjects[i].SetActive (true);
