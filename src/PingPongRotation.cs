@@ -79,7 +79,7 @@ public class PingPongRotation : MonoBehaviour
                     {
                         // eulerAngles.z always comes back in 0..360, so a negative target is
                         // reached as its positive equivalent. For example, -120 is reached as 240.
-                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
+                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosRight < 0)
                         {
@@ -122,7 +122,7 @@ public class PingPongRotation : MonoBehaviour
                     // and the later one wins.
                     if (left)
                     {
-                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
+                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosLeft < 0)
                         {
@@ -158,7 +158,7 @@ public class PingPongRotation : MonoBehaviour
                 {
                     // Returns to 0 between the two ends so the next leg takes the intended side of
                     // the circle.
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 0, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 0, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 0;
                     // A floor of 0 also matches angles just above 0, for example 0.7, so the step
@@ -170,7 +170,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 0, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 0, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 0;
                     if (Mathf.FloorToInt(angle) == rot_Angle)
@@ -183,7 +183,7 @@ public class PingPongRotation : MonoBehaviour
             {
                 if (right)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosLeft < 0)
                     {
@@ -212,7 +212,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosRight < 0)
                     {
@@ -244,7 +244,7 @@ public class PingPongRotation : MonoBehaviour
             {
                 if (right)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 0, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 0, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 0;
                     if (Mathf.FloorToInt(angle) == rot_Angle)
@@ -254,7 +254,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 0, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 0, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 0;
                     if (Mathf.FloorToInt(angle) == rot_Angle)
@@ -276,7 +276,7 @@ public class PingPongRotation : MonoBehaviour
                 {
                     if (right)
                     {
-                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
+                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosRight < 0)
                         {
@@ -306,7 +306,7 @@ public class PingPongRotation : MonoBehaviour
                     }
                     else if (left)
                     {
-                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
+                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosLeft < 0)
                         {
@@ -342,7 +342,7 @@ public class PingPongRotation : MonoBehaviour
                 {
                     // Via point at 90 keeps the half-turn on the upper side rather than whichever
                     // way MoveTowardsAngle picks.
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 90;
                     if (Mathf.FloorToInt(angle) == rot_Angle)
@@ -352,7 +352,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 90;
                     if (Mathf.FloorToInt(angle) == rot_Angle)
@@ -365,7 +365,7 @@ public class PingPongRotation : MonoBehaviour
             {
                 if (right)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosLeft < 0)
                     {
@@ -394,7 +394,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosRight < 0)
                     {
@@ -426,7 +426,7 @@ public class PingPongRotation : MonoBehaviour
             {
                 if (right)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 90;
                     if (Mathf.FloorToInt(angle) == rot_Angle)
@@ -436,7 +436,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, 90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 90;
                     if (Mathf.FloorToInt(angle) == rot_Angle)
@@ -453,7 +453,7 @@ public class PingPongRotation : MonoBehaviour
                 if (right)
                 {
                     // Target -90 is reported by eulerAngles as 270, hence rot_Angle = 270.
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
                     if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
@@ -463,7 +463,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
                     if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
@@ -482,7 +482,7 @@ public class PingPongRotation : MonoBehaviour
                 {
                     if (right)
                     {
-                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
+                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosRight < 0)
                         {
@@ -512,7 +512,7 @@ public class PingPongRotation : MonoBehaviour
                     }
                     else if (left)
                     {
-                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
+                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosLeft < 0)
                         {
@@ -546,7 +546,7 @@ public class PingPongRotation : MonoBehaviour
             {
                 if (right)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
                     // Reaching exactly 270 depends on the floor of the reported angle. Approaching
@@ -559,7 +559,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
                     if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
@@ -572,7 +572,7 @@ public class PingPongRotation : MonoBehaviour
             {
                 if (right)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosLeft < 0)
                     {
@@ -601,7 +601,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosRight < 0)
                     {
@@ -633,7 +633,7 @@ public class PingPongRotation : MonoBehaviour
             {
                 if (right)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
                     if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
@@ -643,7 +643,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, -90, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     rot_Angle = 270;
                     if (Mathf.FloorToInt(angle < 0 ? 360 + angle : angle) == rot_Angle)
@@ -675,7 +675,7 @@ public class PingPongRotation : MonoBehaviour
                 {
                     if (right)
                     {
-                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
+                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosRight < 0)
                         {
@@ -705,7 +705,7 @@ public class PingPongRotation : MonoBehaviour
                     }
                     else if (left)
                     {
-                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
+                        float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                         transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                         if (xPosLeft < 0)
                         {
@@ -739,7 +739,7 @@ public class PingPongRotation : MonoBehaviour
             {
                 if (right)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosLeft < 0)
                     {
@@ -768,7 +768,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosRight < 0)
                     {
@@ -802,7 +802,7 @@ public class PingPongRotation : MonoBehaviour
                 {
                     // Returns to the first end. Step 1 does not rearm waitTimeStart here, so there
                     // is no start delay after the first cycle.
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosRight), (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosRight, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosRight < 0)
                     {
@@ -831,7 +831,7 @@ public class PingPongRotation : MonoBehaviour
                 }
                 else if (left)
                 {
-                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, (xPosLeft), (speed * Time.deltaTime));
+                    float angle = Mathf.MoveTowardsAngle(transform.eulerAngles.z, xPosLeft, speed * Time.deltaTime);
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, angle);
                     if (xPosLeft < 0)
                     {
