@@ -17,9 +17,9 @@ public class GameObjectInLevels
     /// <summary>
     /// positions and scales are left null by this constructor.
     /// </summary>
-    public GameObjectInLevels(GameObject name, GameObject[] objects)
+    public GameObjectInLevels(GameObject levelObject, GameObject[] objects)
     {
-        level = name;
+        level = levelObject;
         activeObjects = objects;
     }
 }

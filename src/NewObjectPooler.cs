@@ -48,7 +48,7 @@ public class NewObjectPooler : MonoBehaviour
         // Create pooledAmount copys of this prefab.
         for (int i = 0; i < pooledAmount; i++)
         {
-            pooledOBJS[i] = Instantiate(pooledObject) as GameObject;
+            pooledOBJS[i] = Instantiate(pooledObject);
             pooledOBJS[i].transform.parent = parentObj.transform;
             // Copies stay inactive until another script enables them.
             pooledOBJS[i].SetActive(false); // turn them OFF

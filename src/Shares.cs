@@ -28,9 +28,9 @@ public class Shares : MonoBehaviour {
             intentClass.GetStatic<string>("EXTRA_TEXT"), "I've come to this new addictive game called Black Hole. Download it now! https://play.google.com/store/apps/details?id=com.FendarexGames.BlackHole");
 
             //get a reference to current Activity
-            AndroidJavaClass unityCharClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             // Starting the intent needs Unity's current Android Activity as its context.
-            AndroidJavaObject currentActivity = unityCharClass.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
 
             //Call the startActivity on the current Activity
             currentActivity.Call("startActivity", intentObject);
