@@ -438,8 +438,8 @@ public class Ball : MonoBehaviour
 
             }
 
-            // Restart fires only on steps where animTime lands in this 0.03 s window, during the
-            // black hole's shrink-back phase.
+            // The level's restart fires only on steps where animTime lands in this 0.03 s window,
+            // during the black hole's shrink-back phase.
             if (animTime >= 0.6f && animTime < 0.63f)
             {
                 GameManager.instance.Restart();
